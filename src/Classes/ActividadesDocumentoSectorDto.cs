@@ -1,0 +1,11 @@
+// ReSharper disable InconsistentNaming
+
+namespace LibreriaConexion.Classes
+{
+    public class ActividadesDocumentoSectorDto
+    {
+        public string codigoActividad;
+        public int codigoDocumentoSector;
+        public string tipoDocumentoSector;
+    }
+}

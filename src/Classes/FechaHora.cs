@@ -1,0 +1,9 @@
+// ReSharper disable InconsistentNaming
+
+namespace LibreriaConexion.Classes
+{
+    public class FechaHora
+    {
+        public string fechaHora;
+    }
+}

@@ -1,0 +1,11 @@
+// ReSharper disable InconsistentNaming
+
+namespace LibreriaConexion.Classes
+{
+    public class MensajeServicio
+    {
+        public int codigo;
+
+        public string descripcion;
+    }
+}

@@ -1,0 +1,12 @@
+// ReSharper disable InconsistentNaming
+
+namespace LibreriaConexion.Classes
+{
+    public class ParametricasDto
+    {
+        public int codigoClasificador;
+
+        public string descripcion;
+    }
+
+}

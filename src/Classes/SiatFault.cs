@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+
+namespace LibreriaConexion.Classes
+{
+    /// <summary>
+    /// The namespace must match the envelope namespace exactly, or the fault will not deserialize.
+    /// </summary>
+    [XmlRoot("Fault", Namespace = "http://schemas.xmlsoap.org/soap/envelope")]
+    public class SiatFault : SiatObject
+    {
+        public string faultcode;
+        public string faultstring;
+    }
+}

@@ -1,0 +1,7 @@
+namespace LibreriaConexion.Classes
+{
+    public class SoapAction
+    {
+        public string action;
+    }
+}
