@@ -15,6 +15,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using SoapClient = SimpleSOAPClient.SoapClient;
 
 namespace LibreriaConexion.Services
 {
