@@ -1,3 +1,4 @@
+using LibreriaConexion.conexiones;
 using LibreriaConexion.Requests;
 using LibreriaConexion.Responses;
 using System;
@@ -13,7 +14,7 @@ namespace LibreriaConexion.Services
     {
         public ServiceFacturacionCodigos()
         {
-            wsdl = "https://pilotosiatservicios.impuestos.gob.bo/v2/FacturacionCodigos?wsdl";
+            wsdl = LinksConexion.ServicioObtencionCodigos ?? "https://pilotosiatservicios.impuestos.gob.bo/v2/FacturacionCodigos?wsdl";
         }
 
         /// <summary>

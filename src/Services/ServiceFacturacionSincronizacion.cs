@@ -1,3 +1,4 @@
+using LibreriaConexion.conexiones;
 using LibreriaConexion.Requests;
 using LibreriaConexion.Responses;
 using System;
@@ -13,9 +14,9 @@ namespace LibreriaConexion.Services
     {
         public ServiceFacturacionSincronizacion()
         {
-            // The endpoint is fixed here, so every instance of this class targets this one WSDL
-            // address; the base class reads it on every call.
-            this.wsdl = "https://pilotosiatservicios.impuestos.gob.bo/v2/FacturacionSincronizacion?wsdl";
+            // The endpoint is the one LinksConexion holds when the instance is made, the pilot
+            // server's while it is unset; the base class reads it on every call.
+            this.wsdl = LinksConexion.SincronizacionDatos ?? "https://pilotosiatservicios.impuestos.gob.bo/v2/FacturacionSincronizacion?wsdl";
         }
         /// <summary>
         /// Reads ambiente, codigoSistema, cuis and nit as they stand at call time, so SetConfig and
