@@ -127,6 +127,7 @@ namespace SiatServer
                 Registrar("FacturacionSincronizacion", catalogo.Key, raiz, s => Ok(catalogo.Value.Select(item =>
                     new XElement(lista, item.Select(campo => new XElement(campo.Key, campo.Value.ToString()))))));
             }
+            RegistrarOperaciones();
         }
 
         private void Registrar(string servicio, string accion, string raiz, Func<XElement, object> atender, string mensajes = "mensajesList")
