@@ -128,6 +128,7 @@ namespace SiatServer
                     new XElement(lista, item.Select(campo => new XElement(campo.Key, campo.Value.ToString()))))));
             }
             RegistrarOperaciones();
+            RegistrarFacturacion();
         }
 
         private void Registrar(string servicio, string accion, string raiz, Func<XElement, object> atender, string mensajes = "mensajesList")
@@ -165,7 +166,8 @@ namespace SiatServer
                 }
                 catch (Rechazo r)
                 {
-                    return Responder(accion, new XElement(op.raiz, new XElement("transaccion", false), Mensaje(op.mensajes, r.codigo, r.Message)));
+                    return Responder(accion, new XElement(op.raiz, new XElement("transaccion", false), Mensaje(op.mensajes, r.codigo, r.Message),
+                        op.servicio == "ServicioFacturacionCompraVenta" ? Estado(Rechazada) : null));
                 }
                 catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is ArgumentNullException)
                 {
