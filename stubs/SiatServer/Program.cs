@@ -4,6 +4,7 @@
 // in datos.json beside it; what it issues it keeps in memory while it runs.
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +28,9 @@ namespace SiatServer
         /// </summary>
         public static WebApplication Crear(string[] args)
         {
-            var app = WebApplication.CreateBuilder(args).Build();
+            var builder = WebApplication.CreateBuilder(args);
+            builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
+            var app = builder.Build();
             var siat = new Siat(Datos.Cargar());
             app.MapPost("/v2/{servicio}", (HttpContext contexto, string servicio) => siat.Atender(contexto, servicio));
             return app;
