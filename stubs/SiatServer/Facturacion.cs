@@ -148,7 +148,7 @@ namespace SiatServer
                 XElement cabecera = factura.Element("cabecera") ?? throw new FormatException("sin cabecera");
                 string cufd = (string)cabecera.Element("cufd");
                 string cuf = (string)cabecera.Element("cuf") ?? "";
-                Cufd emitido = cufds.FirstOrDefault(c => c.codigo == cufd && c.cuis.sucursal == sucursal && c.cuis.puntoVenta == puntoVenta);
+                Cufd emitido = CufdEmitido(cufd, sucursal, puntoVenta);
                 if ((string)cabecera.Element("nitEmisor") != datos.contribuyente.nit)
                     faltas.Add((3002, "nitEmisor no es el NIT de la solicitud"));
                 if (emitido == null || (cufdSolicitud != null && cufd != cufdSolicitud))

@@ -61,7 +61,7 @@ namespace SiatServer
             };
             if (!EnCatalogo("sincronizarParametricaEventosSignificativos", evento.motivo))
                 throw new Rechazo(2001, "Motivo de evento significativo inexistente");
-            if (!cufds.Any(c => c.codigo == Texto(s, "cufdEvento") && c.cuis.sucursal == evento.sucursal && c.cuis.puntoVenta == evento.puntoVenta))
+            if (CufdEmitido(Texto(s, "cufdEvento"), evento.sucursal, evento.puntoVenta) == null)
                 throw new Rechazo(2002, "El CUFD del evento no fue emitido para el punto de venta");
             if (evento.inicio >= evento.fin)
                 throw new Rechazo(2003, "El inicio del evento debe ser anterior a su fin");

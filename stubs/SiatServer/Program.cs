@@ -204,6 +204,11 @@ namespace SiatServer
             return cufd != null && cufd.cuis.vigente ? cufd : null;
         }
 
+        private Cufd CufdEmitido(string codigo, int sucursal, int puntoVenta)
+        {
+            return cufds.FirstOrDefault(c => c.codigo == codigo && c.cuis.sucursal == sucursal && c.cuis.puntoVenta == puntoVenta);
+        }
+
         private object ObtenerCuis(XElement s)
         {
             var cuis = new Cuis { codigo = Codigo(4), sucursal = Numero(s, "codigoSucursal"), puntoVenta = Numero(s, "codigoPuntoVenta") };
