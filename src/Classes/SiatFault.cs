@@ -5,10 +5,10 @@ namespace LibreriaConexion.Classes
     /// <summary>
     /// The namespace must match the envelope namespace exactly, or the fault will not deserialize.
     /// </summary>
-    [XmlRoot("Fault", Namespace = "http://schemas.xmlsoap.org/soap/envelope")]
+    [XmlRoot("Fault", Namespace = "http://schemas.xmlsoap.org/soap/envelope/")]
     public class SiatFault : SiatObject
     {
-        public string faultcode;
-        public string faultstring;
+        [XmlElement(Namespace = "")] public string faultcode;
+        [XmlElement(Namespace = "")] public string faultstring;
     }
 }

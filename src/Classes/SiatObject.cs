@@ -13,8 +13,8 @@ namespace LibreriaConexion.Classes
     public class SiatObject
     {
         /// <summary>
-        /// Copies public fields by name only; properties such as nit are not copied, and a type
-        /// mismatch throws.
+        /// Copies public fields and writable properties, such as nit, by name; a type mismatch
+        /// throws.
         /// </summary>
         public void Bind(object obj)
         {
@@ -24,6 +24,11 @@ namespace LibreriaConexion.Classes
             {
                 var toField = GetType().GetField(fi.Name);
                 if (toField != null) toField.SetValue(this, fi.GetValue(obj));
+            }
+            foreach (var pi in obj.GetType().GetProperties())
+            {
+                var toProperty = GetType().GetProperty(pi.Name);
+                if (toProperty != null && toProperty.CanWrite) toProperty.SetValue(this, pi.GetValue(obj));
             }
         }
 

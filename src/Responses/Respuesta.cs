@@ -21,7 +21,7 @@ namespace LibreriaConexion.Responses
 
         public void ParseEnvelopBody()
         {
-            // With a null body, after a failed call, this quietly does nothing.
+            // With a null body this quietly does nothing.
             if (envelopBody == null)
                 return;
             FromXElement(this.envelopBody);

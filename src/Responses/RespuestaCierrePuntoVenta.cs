@@ -11,8 +11,7 @@ namespace LibreriaConexion.Responses
         public MensajeServicio[] mensajesList;
         public bool transaccion;
         /// <summary>
-        /// Takes the first body child; throws if callAction failed and the body is null or has no
-        /// children.
+        /// Takes the first body child; throws if the body is null or has no children.
         /// </summary>
         public static RespuestaCierrePuntoVenta FromRespuesta(Respuesta res)
         {

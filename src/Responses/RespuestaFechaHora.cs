@@ -9,7 +9,7 @@ namespace LibreriaConexion.Responses
         public bool transaccion;
         public DateTime fechaHora;
         /// <summary>
-        /// Maps the body's first child; a failed call leaves the body null and this throws.
+        /// Maps the body's first child; a null body throws.
         /// </summary>
         public static RespuestaFechaHora FromRespuesta(Respuesta res)
         {

@@ -19,8 +19,8 @@ namespace LibreriaConexion.Responses
         public MensajeServicio[] mensajesList;
 
         /// <summary>
-        /// Maps the first body child; a null or empty body from a failed call throws rather than
-        /// returning an empty list.
+        /// Maps the first body child; a null or empty body throws rather than returning an
+        /// empty list.
         /// </summary>
         public static RespuestaListaEventos FromRespuesta(Respuesta res)
         {

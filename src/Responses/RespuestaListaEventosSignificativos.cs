@@ -7,8 +7,7 @@ using System.Xml.Serialization;
 namespace LibreriaConexion.Responses
 {
     /// <summary>
-    /// Root name is bound to RespuestaListaEventos, and the message list here is bound to
-    /// MensajesList with a capital M, unlike the other responses.
+    /// Root name is bound to RespuestaListaEventos.
     /// </summary>
     [XmlRoot("RespuestaListaEventos", Namespace = null)]
     public class RespuestaListaEventosSignificativos:SiatObject
@@ -16,11 +15,11 @@ namespace LibreriaConexion.Responses
         [XmlElement("listaCodigos")]
         public List<ConsultaEventosSignificativosDto> listaCodigos;
         public bool transaccion;
-        [XmlElement("MensajesList")]
+        [XmlElement("mensajesList")]
         public MensajeServicio[] mensajesList;
 
         /// <summary>
-        /// Maps the body's first child; it throws when callAction returned an empty Respuesta.
+        /// Maps the body's first child; it throws on an empty Respuesta.
         /// </summary>
         public static RespuestaListaEventosSignificativos FromRespuesta(Respuesta res)
         {

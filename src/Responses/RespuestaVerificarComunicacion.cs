@@ -10,7 +10,7 @@ namespace LibreriaConexion.Responses
     {
         public bool transaccion;
 
-        [XmlElement("mensajeList")] public MensajeServicio[] mensajeList;
+        [XmlElement("mensajesList")] public MensajeServicio[] mensajeList;
 
         public static RespuestaVerificarComunicacion FromRespuesta(Respuesta res)
         {

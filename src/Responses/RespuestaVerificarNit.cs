@@ -6,7 +6,7 @@ namespace LibreriaConexion.Responses
 {
     public class RespuestaVerificarNit : SiatObject
     {
-        [XmlElement("mensajeList")] public MensajeServicio[] mensajesList;
+        [XmlElement("mensajesList")] public MensajeServicio[] mensajesList;
 
         public bool transaccion;
 

@@ -55,13 +55,12 @@ namespace LibreriaConexion.Services
 
 
             
-            // The XML is stored in Redis under the invoice number, then read back, and the bytes
-            // sent are the stored copy. An invoice with the same number overwrites the earlier
-            // entry.
+            // The XML is stored in Redis under the invoice's cuf, then read back, and the bytes
+            // sent are the stored copy.
             string XML = invoice.ToXml().ToString();
             var dbase = RedisDB.Connection.GetDatabase();
-            dbase.StringSet(invoice.cabecera.numeroFactura.ToString(), XML);
-            var valor = dbase.StringGet(invoice.cabecera.numeroFactura.ToString());
+            dbase.StringSet(invoice.cabecera.cuf, XML);
+            var valor = dbase.StringGet(invoice.cabecera.cuf);
             // The read-back value is cast to string and encoded as UTF-8 before it goes into the
             // request buffer.
             data.SetBuffer(Encoding.UTF8.GetBytes((string)valor), true);
@@ -102,8 +101,8 @@ namespace LibreriaConexion.Services
 
             string XML = invoice.ToXml().ToString();
             var dbase = RedisDB.Connection.GetDatabase();
-            dbase.StringSet(invoice.cabecera.numeroFactura.ToString(), XML);
-            var valor = dbase.StringGet(invoice.cabecera.numeroFactura.ToString());
+            dbase.StringSet(invoice.cabecera.cuf, XML);
+            var valor = dbase.StringGet(invoice.cabecera.cuf);
             data.SetBuffer(Encoding.UTF8.GetBytes((string)valor), true);
 
             wsdl = invoice.GetEndpoint(ambiente, modalidad);
@@ -171,7 +170,7 @@ namespace LibreriaConexion.Services
                 // null and InnerText is then read.
                 var numfactura = xmldoc.GetElementsByTagName("numeroFactura")[0] as XmlElement;
                 var fileName = $"factura-{numfactura.InnerText}.xml";
-                string myXML = xmldoc.InnerXml;
+                string myXML = xmldoc.DocumentElement.OuterXml;
                 File.WriteAllLines(fileName, new string[] { "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?>", myXML });
                 fileNames.Add(fileName);              
             }

@@ -41,8 +41,6 @@ namespace LibreriaConexion.Services
         public async Task<RespuestaVerificarComunicacion> verificarComunicacion()
         {
             SolicitudVerificarComunicacion data = new SolicitudVerificarComunicacion();
-            // callAction swallows transport and fault errors and returns an empty Respuesta, so
-            // FromRespuesta below can throw on a null body.
             Respuesta respuesta = await callAction("verificarComunicacion", data);
             return RespuestaVerificarComunicacion.FromRespuesta(respuesta);
         }

@@ -70,8 +70,8 @@ namespace LibreriaConexion.Services
         }
 
         /// <summary>
-        /// Never throws: any exception, including the SiatException raised for a fault, is caught
-        /// and logged, and an empty Respuesta with null body and header is returned.
+        /// Any exception, including the SiatException raised for a fault, is logged and thrown on
+        /// to the caller.
         /// </summary>
         public async Task<Respuesta> callAction(string action, Solicitud data)
         {           
@@ -165,22 +165,24 @@ namespace LibreriaConexion.Services
                         throw new SiatException(fault);
                     }
                     responser.SetEnvelopBody(enveloperesponse.Body.Value);
-                    // The header and body are stored only when no fault was found, so on any
-                    // failure both stay null.
-                    responser.SetEnvelopHeader(enveloperesponse.Header.Headers);
+                    // The header and body are stored only when no fault was found.
+                    responser.SetEnvelopHeader(enveloperesponse.Header?.Headers);
                 }
             }
             catch (SoapEnvelopeSerializationException ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
             catch (SoapEnvelopeDeserializationException ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
             catch (System.Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
             return responser;
         }

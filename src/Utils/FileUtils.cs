@@ -16,7 +16,7 @@ namespace LibreriaConexion.Utils
             if (File.Exists(destFile))
                 File.Delete(destFile);
 
-            TarArchive archive = TarArchive.CreateOutputTarArchive(File.OpenWrite(destFile));
+            using TarArchive archive = TarArchive.CreateOutputTarArchive(File.OpenWrite(destFile));
 
 
             foreach (string file in files)
@@ -28,7 +28,8 @@ namespace LibreriaConexion.Utils
 
             }
 
-            // Closing the archive writes the end-of-archive blocks and releases the output file.
+            // Closing the archive writes the end-of-archive blocks and releases the output file; if a
+            // file cannot be read, leaving the using releases it all the same.
             archive.Close();
 
             return true;

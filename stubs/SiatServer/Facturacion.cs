@@ -53,7 +53,7 @@ namespace SiatServer
         {
             var (faltas, cuf) = RevisarFactura(Encoding.UTF8.GetString(Archivo(s)), Numero(s, "codigoSUcursal"), Numero(s, "codigoPuntoVenta"), Texto(s, "cufd"));
             if (faltas.Count > 0)
-                return new object[] { new XElement("transaccion", false), Estado(Rechazada), faltas.Select(f => Mensaje("mensajesList", f.codigo, f.descripcion)) };
+                return new object[] { new XElement("transaccion", false), Estado(Rechazada), faltas.Select(f => Mensaje(f.codigo, f.descripcion)) };
             facturas[cuf] = Valida;
             return Ok(Estado(Validada), new XElement("codigoRecepcion", Guid.NewGuid()));
         }

@@ -36,7 +36,7 @@ namespace SiatServer
         private void RegistrarOperaciones()
         {
             Registrar("FacturacionOperaciones", "registroEventoSignificativo", "RespuestaListaEventos", RegistroEvento);
-            Registrar("FacturacionOperaciones", "consultaEventoSignificativo", "RespuestaListaEventos", ConsultaEventos, "MensajesList");
+            Registrar("FacturacionOperaciones", "consultaEventoSignificativo", "RespuestaListaEventos", ConsultaEventos);
             Registrar("FacturacionOperaciones", "registroPuntoVenta", "RespuestaRegistroPuntoVenta", RegistroPuntoVenta);
             Registrar("FacturacionOperaciones", "consultaPuntoVenta", "RespuestaConsultaPuntoVenta", ConsultaPuntoVenta);
             Registrar("FacturacionOperaciones", "cierrePuntoVenta", "RespuestaCierrePuntoVenta", CierrePuntoVenta);

@@ -83,7 +83,6 @@ namespace SiatServer
         {
             public string servicio;
             public string raiz;
-            public string mensajes;
             public Func<XElement, object> atender;
         }
 
@@ -115,7 +114,7 @@ namespace SiatServer
             this.datos = datos;
             Registrar("FacturacionCodigos", "cuis", "RespuestaCuis", ObtenerCuis);
             Registrar("FacturacionCodigos", "cufd", "RespuestaCufd", ObtenerCufd);
-            Registrar("FacturacionCodigos", "verificarNit", "RespuestaVerificarNit", VerificarNit, "mensajeList");
+            Registrar("FacturacionCodigos", "verificarNit", "RespuestaVerificarNit", VerificarNit);
             Registrar("FacturacionSincronizacion", "sincronizarFechaHora", "RespuestaFechaHora", s => Ok(new XElement("fechaHora", DateTime.Now)));
             foreach (var catalogo in datos.catalogos)
             {
@@ -134,9 +133,9 @@ namespace SiatServer
             RegistrarFacturacion();
         }
 
-        private void Registrar(string servicio, string accion, string raiz, Func<XElement, object> atender, string mensajes = "mensajesList")
+        private void Registrar(string servicio, string accion, string raiz, Func<XElement, object> atender)
         {
-            operaciones[accion] = new Operacion { servicio = servicio, raiz = raiz, mensajes = mensajes, atender = atender };
+            operaciones[accion] = new Operacion { servicio = servicio, raiz = raiz, atender = atender };
         }
 
         public async Task<IResult> Atender(HttpContext contexto, string servicio)
@@ -155,7 +154,7 @@ namespace SiatServer
                 return Falla("Token invalido");
             string accion = operacion.Name.LocalName;
             if (accion == "verificarComunicacion" && operaciones.Values.Any(o => o.servicio == servicio))
-                return Responder(accion, new XElement("return", Ok(Mensaje("mensajeList", 926, "COMUNICACION EXITOSA"))));
+                return Responder(accion, new XElement("return", Ok(Mensaje(926, "COMUNICACION EXITOSA"))));
             if (operacion.Name.Namespace != siatNs || !operaciones.TryGetValue(accion, out Operacion op) || op.servicio != servicio)
                 return Falla(string.Format("El servicio {0} no tiene la operacion {1}", servicio, operacion.Name));
 
@@ -169,7 +168,7 @@ namespace SiatServer
                 }
                 catch (Rechazo r)
                 {
-                    return Responder(accion, new XElement(op.raiz, new XElement("transaccion", false), Mensaje(op.mensajes, r.codigo, r.Message),
+                    return Responder(accion, new XElement(op.raiz, new XElement("transaccion", false), Mensaje(r.codigo, r.Message),
                         op.servicio == "ServicioFacturacionCompraVenta" ? Estado(Rechazada) : null));
                 }
                 catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is ArgumentNullException)
@@ -229,7 +228,7 @@ namespace SiatServer
         {
             if (!datos.nitsConocidos.Contains(Texto(s, "nitVerificacion")))
                 throw new Rechazo(994, "NIT INEXISTENTE");
-            return Ok(Mensaje("mensajeList", 986, "NIT ACTIVO"));
+            return Ok(Mensaje(986, "NIT ACTIVO"));
         }
 
         private static object[] Ok(params object[] contenido)
@@ -237,9 +236,9 @@ namespace SiatServer
             return new object[] { new XElement("transaccion", true), contenido };
         }
 
-        private static XElement Mensaje(string nombre, int codigo, string descripcion)
+        private static XElement Mensaje(int codigo, string descripcion)
         {
-            return new XElement(nombre, new XElement("codigo", codigo), new XElement("descripcion", descripcion));
+            return new XElement("mensajesList", new XElement("codigo", codigo), new XElement("descripcion", descripcion));
         }
 
         private static string Texto(XElement s, string nombre)

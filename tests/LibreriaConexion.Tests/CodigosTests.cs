@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using System.Xml.Linq;
+using LibreriaConexion.Classes;
+using LibreriaConexion.Exceptions;
 using LibreriaConexion.Services;
 using Xunit;
 
@@ -72,7 +75,7 @@ namespace LibreriaConexion.Tests
         }
 
         [Fact]
-        public async Task UnFallo_SeRegistraYLaRespuestaVaciaHaceFallarFromRespuesta()
+        public async Task UnFallo_SeRegistraYLlegaAlLlamadorComoSiatException()
         {
             var codigos = siat.Servicio<ServiceFacturacionCodigos>();
             codigos.token = "otro";
@@ -81,13 +84,17 @@ namespace LibreriaConexion.Tests
             Console.SetOut(salida);
             try
             {
-                await Assert.ThrowsAsync<NullReferenceException>(() => codigos.verificarComunicacion());
+                var error = await Assert.ThrowsAsync<SiatException>(() => codigos.verificarComunicacion());
+                Assert.Equal("Token invalido", error.fault.faultstring);
             }
             finally
             {
                 Console.SetOut(consola);
             }
             Assert.Contains("Token invalido", salida.ToString());
+            var fault = new SiatFault();
+            fault.FromXElement(XElement.Parse("<soap:Fault xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><faultcode>soap:Client</faultcode><faultstring>Token invalido</faultstring></soap:Fault>"));
+            Assert.Equal("Token invalido", fault.faultstring);
         }
     }
 }

@@ -81,7 +81,7 @@ namespace LibreriaConexion.Tests
             Assert.Equal("908", respuesta.codigoEstado);
             Assert.False(string.IsNullOrEmpty(respuesta.codigoRecepcion));
             Assert.Equal("690", estado.codigoEstado);
-            string guardada = RedisDB.Connection.GetDatabase().StringGet(invoice.cabecera.numeroFactura.ToString());
+            string guardada = RedisDB.Connection.GetDatabase().StringGet(invoice.cabecera.cuf);
             Assert.Equal(invoice.ToXml().ToString(), guardada);
         }
 
@@ -114,14 +114,14 @@ namespace LibreriaConexion.Tests
         }
 
         [Fact]
-        public async Task RecepcionPaqueteFacturaElectronica_DesdeXmlDocuments()
+        public async Task RecepcionPaqueteFacturaElectronica_DesdeXmlDocumentsConDeclaracion()
         {
             var servicio = await Servicio();
             var invoices = new List<InvoiceCompraVenta> { Factura(servicio), Factura(servicio) };
             var documentos = invoices.Select(i =>
             {
                 var documento = new XmlDocument();
-                documento.LoadXml(i.ToXml().ToString());
+                documento.LoadXml("<?xml version=\"1.0\" encoding=\"UTF-8\"?>" + i.ToXml());
                 return documento;
             }).ToList();
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using LibreriaConexion.Requests;
 using LibreriaConexion.Services;
 using Xunit;
 
@@ -105,7 +106,12 @@ namespace LibreriaConexion.Tests
 
             Assert.True(cierre.transaccion);
             Assert.False((await codigos.obtenerCufd(0, 1)).transaccion);
-            Assert.False((await operaciones.consultaEventoSignificativo(0, 1, operaciones.cufd, operaciones.cuis, DateTime.Now.ToString(Formato))).transaccion);
+            var consulta = await operaciones.consultaEventoSignificativo(0, 1, operaciones.cufd, operaciones.cuis, DateTime.Now.ToString(Formato));
+            Assert.False(consulta.transaccion);
+            Assert.NotEmpty(consulta.mensajesList);
+            var leida = new SolicitudCierreOperaciones();
+            leida.FromXElement(new SolicitudCierreOperaciones { nit = operaciones.nit }.ToXml());
+            Assert.Equal(operaciones.nit, leida.nit);
         }
     }
 }
