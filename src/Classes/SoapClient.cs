@@ -15,7 +15,7 @@ namespace LibreriaConexion.Classes
         {
             Console.WriteLine("SoapClient.AddHeader");
             // GetFields with only NonPublic and no Instance or Static flag returns nothing.
-            foreach (var memeber in GetType().GetFields(BindingFlags.NonPublic)) Console.WriteLine("memeber:{0}", memeber.Name);
+            foreach (var member in GetType().GetFields(BindingFlags.NonPublic)) Console.WriteLine("memeber:{0}", member.Name);
         }
     }
 }

@@ -48,11 +48,11 @@ namespace LibreriaConexion.Invoices
             var pos = cabecera.codigoPuntoVenta.ToString().PadLeft(4, '0');
             // The date adds 17 digits down to the millisecond, so the time of emission must be set
             // before this call.
-            var fechaEmsion = cabecera.fechaEmision.ToString("yyyyMMddHHmmssfff");
+            var fechaEmision = cabecera.fechaEmision.ToString("yyyyMMddHHmmssfff");
 
             // The order of the fields is fixed, and the check digit depends on it; modality,
             // emission and invoice type add one digit each when they are 0 to 9.
-            var CUF = $"{nitEmisor}{fechaEmsion}{sucursal}{modalidad}" +
+            var CUF = $"{nitEmisor}{fechaEmision}{sucursal}{modalidad}" +
                 $"{tipoEmision}{tipoFactura}{sector}{nroFactura}{pos}";
 
             // A single mod 11 digit, with weights 2 to 9 going from right to left.

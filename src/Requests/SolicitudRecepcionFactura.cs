@@ -47,14 +47,14 @@ namespace LibreriaConexion.Requests
             // gzipped bytes.
             if (compress)
             {
-                var MemoryStream = new MemoryStream();
-                var GZipStream = new System.IO.Compression.GZipStream(MemoryStream,
+                var memoryStream = new MemoryStream();
+                var gzipStream = new System.IO.Compression.GZipStream(memoryStream,
                     System.IO.Compression.CompressionLevel.Optimal);
-                GZipStream.Write(buffer, 0, buffer.Length);
+                gzipStream.Write(buffer, 0, buffer.Length);
                 // Close must run before ToArray so the gzip footer is flushed; without it the data
                 // is cut short.
-                GZipStream.Close();
-                archivo = Convert.ToBase64String(MemoryStream.ToArray());
+                gzipStream.Close();
+                archivo = Convert.ToBase64String(memoryStream.ToArray());
             }
             else
             {

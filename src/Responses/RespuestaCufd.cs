@@ -22,11 +22,11 @@ namespace LibreriaConexion.Responses
         /// </summary>
         public static RespuestaCufd FromRespuesta(Respuesta res)
         {
-            RespuestaCufd cuis = new RespuestaCufd();
+            RespuestaCufd cufd = new RespuestaCufd();
 
-            cuis.FromXElement(res.envelopBody.Descendants().ToList()[0]);
+            cufd.FromXElement(res.envelopBody.Descendants().ToList()[0]);
 
-            return cuis;
+            return cufd;
         }
     }
 }

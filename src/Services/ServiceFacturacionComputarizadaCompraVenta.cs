@@ -197,7 +197,7 @@ namespace LibreriaConexion.Services
             if (!File.Exists(paqueteTarFileName))
                 throw new Exception(string.Format("El paquete de facturas '{0}' no existe", paqueteTarFileName));
 
-            var arichivo = File.ReadAllBytes(paqueteTarFileName);
+            var archivo = File.ReadAllBytes(paqueteTarFileName);
 
            
             var data = new SolicitudServicioRecepcionPaquete
@@ -220,7 +220,7 @@ namespace LibreriaConexion.Services
             };
 
             // The whole archive is read into memory and placed in the request buffer.
-            data.SetBuffer(arichivo, true);
+            data.SetBuffer(archivo, true);
 
             return RespuestaServicioFacturacion.FromRespuesta(await callAction("recepcionPaqueteFactura", data));
 

@@ -22,7 +22,7 @@ namespace LibreriaConexion.Services
         /// cufd is the current daily code, and cufdEvento is the one in force during the event. The
         /// event times are passed on as the caller's strings, unchanged.
         /// </summary>
-        public async Task<RespuestaListaEventos> RegistroEventosSignificativos(int codigoMotivoEvento,string descripcion, string cufdEvendo, int codigoPuntoVenta, string fechaInicio, string fechaFin, int codigoSucursal)
+        public async Task<RespuestaListaEventos> RegistroEventosSignificativos(int codigoMotivoEvento,string descripcion, string cufdEvento, int codigoPuntoVenta, string fechaInicio, string fechaFin, int codigoSucursal)
         {
             var data = new SolicitudEventoSignificativo
             {
@@ -32,7 +32,7 @@ namespace LibreriaConexion.Services
                 codigoSistema = codigoSistema,
                 codigoSucursal = codigoSucursal,
                 cufd = cufd,
-                cufdEvento = cufdEvendo,
+                cufdEvento = cufdEvento,
                 cuis = cuis,
                 descripcion = descripcion,
                 nit = nit,

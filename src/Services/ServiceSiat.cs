@@ -131,7 +131,7 @@ namespace LibreriaConexion.Services
 
                 }
             });
-            Respuesta responser = new Respuesta();
+            Respuesta respuesta = new Respuesta();
   
             try
             {
@@ -164,9 +164,9 @@ namespace LibreriaConexion.Services
                         fault.faultstring =(string) faultxml;
                         throw new SiatException(fault);
                     }
-                    responser.SetEnvelopBody(enveloperesponse.Body.Value);
+                    respuesta.SetEnvelopBody(enveloperesponse.Body.Value);
                     // The header and body are stored only when no fault was found.
-                    responser.SetEnvelopHeader(enveloperesponse.Header?.Headers);
+                    respuesta.SetEnvelopHeader(enveloperesponse.Header?.Headers);
                 }
             }
             catch (SoapEnvelopeSerializationException ex)
@@ -184,7 +184,7 @@ namespace LibreriaConexion.Services
                 Console.WriteLine(ex.Message);
                 throw;
             }
-            return responser;
+            return respuesta;
         }
     }
 }
