@@ -5,6 +5,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using LibreriaConexion.conexiones;
 using LibreriaConexion.Classes;
+using LibreriaConexion.Enums;
 using LibreriaConexion.Responses;
 using LibreriaConexion.Requests;
 
@@ -103,15 +104,15 @@ namespace LibreriaConexion.Invoices
         /// </summary>
         public string GetEndpoint(int ambiente, int modalidad)
         {
-            if (cabecera.codigoDocumentoSector == 1 && ambiente == 1)
+            if (cabecera.codigoDocumentoSector == 1 && ambiente == (int)Ambientes.AMBIENTE_PRODUCCION)
             {
                 return LinksConexion.FacturacionCompraVentaComputarizadaElectronica;
             }
-            else if (cabecera.codigoDocumentoSector == 1 && ambiente != 1)
+            else if (cabecera.codigoDocumentoSector == 1 && ambiente != (int)Ambientes.AMBIENTE_PRODUCCION)
             {
                 return LinksConexion.FacturacionCompraVentaComputarizadaElectronica;
             }
-            else if (modalidad == 1 && ambiente != 1)
+            else if (modalidad == (int)ModalidadFacturacion.ELECTRONICA_EN_LINEA && ambiente != (int)Ambientes.AMBIENTE_PRODUCCION)
             {
                 return LinksConexion.FacturacionCompraVentaComputarizadaElectronica;
             }

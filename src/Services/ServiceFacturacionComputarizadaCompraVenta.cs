@@ -1,3 +1,4 @@
+using LibreriaConexion.Enums;
 using LibreriaConexion.Invoices;
 using LibreriaConexion.Requests;
 using LibreriaConexion.Responses;
@@ -48,8 +49,8 @@ namespace LibreriaConexion.Services
                 codigoModalidad = modalidad,
                 codigoAmbiente = ambiente,
                 codigoDocumentoSector = invoice.cabecera.codigoDocumentoSector,
-                tipoFacturaDocumento = (invoice.cabecera.codigoDocumentoSector == 1) ? 1 : 2,
-                codigoEmision = 1,
+                tipoFacturaDocumento = (invoice.cabecera.codigoDocumentoSector == 1) ? (int)TiposFactura.FACTURA_CON_CREDITO_FISCAL : (int)TiposFactura.FACTURA_SIN_CREDITO_FISCAL,
+                codigoEmision = (int)TipoEmision.EN_Linea,
                 fechaEnvio = DateTime.Now,
             };
 
@@ -92,8 +93,8 @@ namespace LibreriaConexion.Services
                 codigoModalidad = modalidad,
                 codigoAmbiente = ambiente,
                 codigoDocumentoSector = invoice.cabecera.codigoDocumentoSector,
-                tipoFacturaDocumento = (invoice.cabecera.codigoDocumentoSector == 1) ? 1 : 2,
-                codigoEmision = 1,
+                tipoFacturaDocumento = (invoice.cabecera.codigoDocumentoSector == 1) ? (int)TiposFactura.FACTURA_CON_CREDITO_FISCAL : (int)TiposFactura.FACTURA_SIN_CREDITO_FISCAL,
+                codigoEmision = (int)TipoEmision.EN_Linea,
                 fechaEnvio = DateTime.Now,
             };
 
@@ -300,14 +301,14 @@ namespace LibreriaConexion.Services
                 cufd = this.cufd,
                 codigoAmbiente = ambiente,
                 codigoDocumentoSector = codigoDocumentoSector,
-                codigoEmision = 1,
+                codigoEmision = (int)TipoEmision.EN_Linea,
                 codigoModalidad = modalidad,
                 codigoMotivo = codigoMotivo,
                 codigoPuntoVenta = codigoPuntoVenta,
                 nit = nit,
                 codigoSistema = codigoSistema,
                 codigoSUcursal = codigoSucursal,
-                tipoFacturaDocumento = (codigoDocumentoSector == 1) ? 1 : 2,
+                tipoFacturaDocumento = (codigoDocumentoSector == 1) ? (int)TiposFactura.FACTURA_CON_CREDITO_FISCAL : (int)TiposFactura.FACTURA_SIN_CREDITO_FISCAL,
                 cuf = cuf
             };
 
